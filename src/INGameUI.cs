@@ -79,6 +79,11 @@ public class INGameUI : Ace
         string message = obj.ToString();
         switch (message)
         {
+            case "Play":
+                // The tutorial's start button.
+                TutorialMenu.SetActive(false);
+                AceEvents.OnGameStart(null, null);
+                break;
             case "Pause":
                 ResumeMenu.SetActive(true);
                 HUD.SetActive(false);
