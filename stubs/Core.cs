@@ -21,15 +21,10 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject copy = Engine.Copy(source, null);
             Engine.Sync(copy);
-            if (original is GameObject) return (T)(Object)copy;
-            return (T)(Object)copy.components[source.components.IndexOf((Component)(Object)original)];
+            return (T)(original is GameObject ? copy : (Object)copy.components[source.components.IndexOf((Component)(Object)original)]);
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
-
+        public static T FindObjectOfType<T>() where T : Object { return Engine.Active<T>().FirstOrDefault(); }
         public override string ToString() { return name; }
     }
 
@@ -39,12 +34,10 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; private set; }
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform();
-            transform.gameObject = this;
-            components.Add(transform);
+            components.Add(transform = new Transform { gameObject = this });
             Engine.objects.Add(this);
         }
 
@@ -59,8 +52,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T c = new T();
-            c.gameObject = this;
+            T c = new T { gameObject = this };
             components.Add(c);
             Engine.Sync(this);
             return c;
@@ -79,7 +71,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return transform.Walk().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
+            return transform.Walk().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         }
 
         internal virtual Component Clone() { return (Component)MemberwiseClone(); }
@@ -93,6 +85,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
 
+        // The value is passed on only to a method that takes one.
         public void StartCoroutine(string methodName, object value)
         {
             MethodInfo m = Engine.Method(GetType(), methodName);
@@ -109,57 +102,45 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A plain hierarchy: a child is offset from its parent's position, not rotated or scaled by it.</summary>
     public class Transform : Component
     {
-        Transform parentTransform;
         readonly List<Transform> children = new List<Transform>();
+        Transform parentTransform;
+        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
         public int childCount { get { return children.Count; } }
-
-        // A plain hierarchy: a child's position is offset from its parent's, not rotated or scaled.
-        public Vector3 position
-        {
-            get { return parent == null ? localPosition : parent.position + localPosition; }
-            set { localPosition = parent == null ? value : value - parent.position; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return parent == null ? localRotation : parent.rotation * localRotation; }
-            set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
-        }
-
+        public Vector3 position { get { return parent == null ? localPosition : parent.position + localPosition; } set { localPosition = parent == null ? value : value - parent.position; } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Vector3 right { get { return localRotation * new Vector3(1, 0, 0); } }
+        public Transform GetChild(int index) { return children[index]; }
+        public void Translate(float x, float y, float z) { position += localRotation * new Vector3(x, y, z); }
+        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 
+        // Keeps the world position, as the parent setter does.
         public void SetParent(Transform newParent)
         {
             Vector3 world = position;
-            if (parentTransform != null) parentTransform.children.Remove(this);
+            if (parent != null) parent.children.Remove(this);
             parentTransform = newParent;
             if (newParent != null) newParent.children.Add(this);
             position = world;
             Engine.Sync(gameObject);
         }
 
-        public Transform GetChild(int index) { return children[index]; }
-        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
-        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-
         internal IEnumerable<Transform> Walk() { return new[] { this }.Concat(children.ToList().SelectMany(c => c.Walk())); }
     }
 
-    /// <summary>The host's side of the stand-in: the frame loop, scene objects and message sending.</summary>
+    /// <summary>The host's side of the stand-in: the frame loop, the scene's objects and message sending.</summary>
     public static class Engine
     {
         public const float FixedStep = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
-        static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
+        static readonly List<Routine> routines = new List<Routine>();
         internal static string pendingScene;
         static bool loading;
         static int frame;
@@ -168,8 +149,9 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
         public static GameObject Find(string name) { return objects.FirstOrDefault(g => g.name == name); }
+        public static T[] Active<T>() { return Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray(); }
 
-        /// <summary>Calls a message such as "Awake" or "OnValidate" if the object's class or a base declares it.</summary>
+        /// <summary>Calls a message such as "Awake" or "OnValidate" where the object's class or a base declares it, private or not.</summary>
         public static void Send(object target, string message)
         {
             MethodInfo m = Method(target.GetType(), message);
@@ -178,23 +160,18 @@ namespace UnityEngine
 
         internal static MethodInfo Method(Type type, string name)
         {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (; type != null; type = type.BaseType)
             {
-                MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == name);
+                MethodInfo m = type.GetMethods(all).FirstOrDefault(x => x.Name == name);
                 if (m != null) return m;
             }
             return null;
         }
 
-        static IEnumerable<MonoBehaviour> Live()
-        {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-        }
-
         static void Each(string message)
         {
-            foreach (MonoBehaviour b in Live())
+            foreach (MonoBehaviour b in Active<MonoBehaviour>())
                 if (b.on && b.started && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
@@ -203,23 +180,18 @@ namespace UnityEngine
         {
             if (loading || root.destroyed) return;
             foreach (Transform t in root.transform.Walk())
-            {
-                bool active = t.gameObject.activeInHierarchy;
-                foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().ToList())
+                foreach (MonoBehaviour b in t.gameObject.GetComponents<MonoBehaviour>())
                 {
-                    if (active && !b.awake) { b.awake = true; Send(b, "Awake"); }
-                    if (active && !b.on && t.gameObject.activeInHierarchy) { b.on = true; Send(b, "OnEnable"); }
-                    else if (!active && b.on) { b.on = false; Send(b, "OnDisable"); }
+                    if (t.gameObject.activeInHierarchy && !b.awake) { b.awake = true; Send(b, "Awake"); }
+                    if (t.gameObject.activeInHierarchy != b.on) { b.on = !b.on; Send(b, b.on ? "OnEnable" : "OnDisable"); }
                 }
-            }
         }
 
         internal static void Destroy(GameObject root)
         {
-            if (root.destroyed) return;
             foreach (Transform t in root.transform.Walk().Reverse())
             {
-                foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>())
+                foreach (MonoBehaviour b in t.gameObject.GetComponents<MonoBehaviour>())
                 {
                     if (b.on) { b.on = false; Send(b, "OnDisable"); }
                     if (b.awake) Send(b, "OnDestroy");
@@ -244,7 +216,7 @@ namespace UnityEngine
                 copy.components.Add(clone);
             }
             for (int i = 0; i < source.transform.childCount; i++) Copy(source.transform.GetChild(i).gameObject, copy.transform);
-            if (!source.activeSelf) copy.SetActive(false);
+            copy.SetActive(source.activeSelf);
             return copy;
         }
 
@@ -262,7 +234,7 @@ namespace UnityEngine
             {
                 IEnumerator top = r.stack.Peek();
                 if (!top.MoveNext()) { r.stack.Pop(); continue; }
-                if (top.Current is IEnumerator inner) { r.stack.Push(inner); continue; }
+                if (top.Current is IEnumerator) { r.stack.Push((IEnumerator)top.Current); continue; }
                 WaitForSeconds w = top.Current as WaitForSeconds;
                 r.wait = w != null ? (object)(Time.time + w.seconds) : top.Current;
                 r.frame = frame;
@@ -273,9 +245,8 @@ namespace UnityEngine
 
         static bool Ready(Routine r)
         {
-            if (r.wait is float) return Time.time >= (float)r.wait;
             AsyncOperation op = r.wait as AsyncOperation;
-            return op != null ? op.isDone : frame > r.frame;
+            return r.wait is float ? Time.time >= (float)r.wait : op != null ? op.isDone : frame > r.frame;
         }
 
         /// <summary>One frame: a fixed step of time scaled by Time.timeScale, then the scene load asked for during it.</summary>
@@ -287,30 +258,31 @@ namespace UnityEngine
             Time.timeSinceLevelLoad += Time.deltaTime;
             foreach (AsyncOperation op in loads.ToList())
             {
-                if (op.progress >= 0.9f) { op.isDone = true; op.progress = 1; loads.Remove(op); pendingScene = op.scene; }
-                else op.progress = Mathf.Min(0.9f, op.progress + 0.15f);
+                op.isDone = op.progress >= 0.9f;
+                op.progress = op.isDone ? 1 : Math.Min(0.9f, op.progress + 0.15f);
+                if (op.isDone) { loads.Remove(op); pendingScene = op.scene; }
             }
-            foreach (MonoBehaviour b in Live())
+            foreach (MonoBehaviour b in Active<MonoBehaviour>())
                 if (!b.started && b.on) { b.started = true; Send(b, "Start"); }
             if (Time.timeScale > 0)
             {
                 Each("FixedUpdate");
-                foreach (GameObject g in Objects)
-                    foreach (Rigidbody body in g.components.OfType<Rigidbody>()) body.Step(Time.deltaTime);
+                foreach (Rigidbody body in Active<Rigidbody>()) body.Step(Time.deltaTime);
             }
             Each("Update");
-            foreach (var call in invokes.ToList())
-                if (call.Item1.gameObject.destroyed) invokes.Remove(call);
-                else if (Time.time >= call.Item3) { invokes.Remove(call); Send(call.Item1, call.Item2); }
+            foreach (var call in invokes.Where(c => Time.time >= c.Item3).ToList())
+            {
+                invokes.Remove(call);
+                if (!call.Item1.gameObject.destroyed) Send(call.Item1, call.Item2);
+            }
             foreach (Routine r in routines.ToList())
-                if (r.owner.gameObject.destroyed || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
-                else if (Ready(r) && !Step(r)) routines.Remove(r);
+                if (r.owner.gameObject.destroyed || !r.owner.gameObject.activeInHierarchy || Ready(r) && !Step(r)) routines.Remove(r);
             Each("LateUpdate");
             Input.EndFrame();
-            if (pendingScene != null) LoadPending();
+            if (pendingScene != null) Load();
         }
 
-        static void LoadPending()
+        static void Load()
         {
             string scene = pendingScene;
             pendingScene = null;

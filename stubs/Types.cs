@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's value types, time, input, prefs, plain physics, rendering, audio
-// and Android members (UnityEngine), written for this project so that its scripts run without Unity.
-// Physics only moves bodies by their velocity; nothing is drawn or heard; the Android player is not there.
+// Stand-in for the Unity engine's value types, time, input, prefs, plain physics, rendering, audio,
+// Android, UI and scene members (UnityEngine, .UI, .SceneManagement), written for this project so that
+// its scripts run without Unity. Physics only moves bodies by their velocity; nothing is drawn or
+// heard; the Android player is not there; scenes are built by the host's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,8 +17,8 @@ namespace UnityEngine
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return a + -b; }
+        public static Vector3 operator -(Vector3 a) { return a * -1; }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
@@ -31,8 +32,8 @@ namespace UnityEngine
 
         static Quaternion Axis(float ax, float ay, float az, float degrees)
         {
-            float s = (float)Math.Sin(degrees * Mathf.Deg2Rad / 2);
-            return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(degrees * Mathf.Deg2Rad / 2));
+            double half = degrees * Math.PI / 360, s = Math.Sin(half);
+            return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(half));
         }
 
         // Unity's order: z, then x, then y.
@@ -42,15 +43,11 @@ namespace UnityEngine
         {
             get
             {
-                double ex = Math.Asin(Math.Max(-1, Math.Min(1, 2 * (w * x - y * z))));
-                double ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                double ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-                Func<double, float> deg = r => (float)((r * Mathf.Rad2Deg + 360) % 360);
-                return new Vector3(deg(ex), deg(ey), deg(ez));
+                Func<double, float> deg = r => (float)((r * 180 / Math.PI + 360) % 360);
+                return new Vector3(deg(Math.Asin(Math.Max(-1, Math.Min(1, 2 * (w * x - y * z))))),
+                    deg(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))), deg(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
             }
         }
-
-        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
@@ -60,59 +57,44 @@ namespace UnityEngine
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
-            Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
+            Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * new Quaternion(-q.x, -q.y, -q.z, q.w);
             return new Vector3(r.x, r.y, r.z);
         }
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
-            float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-            if (dot < 0) { dot = -dot; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-            float wa = 1 - t, wb = t;
-            if (dot < 0.9995f)
-            {
-                double angle = Math.Acos(dot), sin = Math.Sin(angle);
-                wa = (float)(Math.Sin((1 - t) * angle) / sin);
-                wb = (float)(Math.Sin(t * angle) / sin);
-            }
-            Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-            float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+            double dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w, sign = dot < 0 ? -1 : 1;
+            double angle = Math.Acos(Math.Min(1, Math.Abs(dot))), sin = Math.Sin(angle);
+            double wa = sin < 1e-4 ? 1 - t : Math.Sin((1 - t) * angle) / sin, wb = sign * (sin < 1e-4 ? t : Math.Sin(t * angle) / sin);
+            return new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb));
         }
     }
 
     public static class Mathf
     {
-        public const float Infinity = float.PositiveInfinity, Deg2Rad = (float)Math.PI / 180, Rad2Deg = 180 / (float)Math.PI;
+        public const float Infinity = float.PositiveInfinity;
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Clamp01(float f) { return Math.Max(0, Math.Min(1, f)); }
 
-        static readonly int[] perm = Permutation();
+        static float Lerp(float a, float b, float t) { t = t * t * t * (t * (t * 6 - 15) + 10); return a + (b - a) * t; }
 
-        static int[] Permutation()
+        // The gradient at a whole corner, picked by a hash of the corner, dotted with the offset from it.
+        static float Corner(int i, int j, float x, float y)
         {
-            System.Random random = new System.Random(1);
-            int[] p = Enumerable.Range(0, 256).OrderBy(i => random.Next()).ToArray();
-            return p.Concat(p).ToArray();
+            int h = i * 374761393 + j * 668265263;
+            h = (h ^ (h >> 13)) * 1274126177;
+            return ((h & 1) == 0 ? x : -x) + ((h & 2) == 0 ? y : -y);
         }
-
-        static float Gradient(int hash, float x, float y) { return ((hash & 1) == 0 ? x : -x) + ((hash & 2) == 0 ? y : -y); }
-        static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
-        static float Fade(float t) { return t * t * t * (t * (t * 6 - 15) + 10); }
 
         /// <summary>2-D gradient noise, smooth, in 0..1 and 0.5 on whole coordinates.</summary>
         public static float PerlinNoise(float x, float y)
         {
-            int xi = (int)Math.Floor(x) & 255, yi = (int)Math.Floor(y) & 255;
-            x -= (float)Math.Floor(x);
-            y -= (float)Math.Floor(y);
-            int a = perm[xi] + yi, b = perm[xi + 1] + yi;
-            float u = Fade(x);
-            float n = Lerp(Lerp(Gradient(perm[a], x, y), Gradient(perm[b], x - 1, y), u),
-                Lerp(Gradient(perm[a + 1], x, y - 1), Gradient(perm[b + 1], x - 1, y - 1), u), Fade(y));
+            int i = (int)Math.Floor(x), j = (int)Math.Floor(y);
+            x -= i;
+            y -= j;
+            float n = Lerp(Lerp(Corner(i, j, x, y), Corner(i + 1, j, x - 1, y), x), Lerp(Corner(i, j + 1, x, y - 1), Corner(i + 1, j + 1, x - 1, y - 1), x), y);
             return Clamp01((n + 1) / 2);
         }
     }
@@ -140,57 +122,42 @@ namespace UnityEngine
         static bool mouseWasHeld;
         public static bool mouseHeld;
         public static Vector3 mousePosition;
-
         public static void Press(KeyCode key) { pressed.Add(key); }
         public static bool anyKey { get { return pressed.Count > 0 || mouseHeld; } }
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return mouseHeld && !mouseWasHeld; }
         public static bool GetMouseButtonUp(int button) { return !mouseHeld && mouseWasHeld; }
-
-        internal static void EndFrame()
-        {
-            pressed.Clear();
-            mouseWasHeld = mouseHeld;
-        }
+        internal static void EndFrame() { pressed.Clear(); mouseWasHeld = mouseHeld; }
     }
 
-    /// <summary>Prefs held in memory for the run.</summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-        public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out object v) && v is int ? (int)v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out object v) && v is string ? (string)v : defaultValue; }
+        public static int GetInt(string key, int defaultValue = 0) { object v; return prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { object v; return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
-        public static void DeleteAll() { prefs.Clear(); }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
     }
 
-    /// <summary>Holds what is set on it. Each physics step applies the forces added and moves the transform by the velocity.</summary>
+    /// <summary>Holds what is set on it; each physics step applies the forces added and moves the transform by the velocity.</summary>
     public class Rigidbody : Component
     {
         Vector3 acceleration;
-        public float mass { get; set; } = 1;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float angularDrag { get; set; }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public Quaternion rotation { get { return transform.localRotation; } set { transform.localRotation = value; } }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (mode == ForceMode.Force) acceleration += force * (1 / mass);
-            else if (mode == ForceMode.Acceleration) acceleration += force;
-            else velocity += mode == ForceMode.Impulse ? force * (1 / mass) : force;
-        }
-
-        // Only the force's linear part: no torque is simulated.
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+        // The mass is 1, so a force is its acceleration; no torque is simulated.
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { acceleration += force; }
+        public void AddForceAtPosition(Vector3 force, Vector3 position) { acceleration += force; }
 
         internal void Step(float dt)
         {
@@ -275,36 +242,114 @@ namespace UnityEngine
         public static void Log(object message) { Console.Error.WriteLine(message); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T { name = typeof(T).Name }; }
-    }
+    public class ScriptableObject : Object { }
 
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     public class SpaceAttribute : Attribute { }
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     public class CreateAssetMenuAttribute : Attribute { }
 
-    /// <summary>The Android player is not here: each Java call is reported and kept in Calls for the host.</summary>
+    /// <summary>The Android player is not here: each Java call made is kept in Calls for the host.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public static readonly List<string> Calls = new List<string>();
         readonly string path;
         internal AndroidJavaObject(string path) { this.path = path; }
-
         public T GetStatic<T>(string field) where T : AndroidJavaObject { return (T)new AndroidJavaObject(path + "." + field); }
-
-        public void Call(string method, params object[] args)
-        {
-            Calls.Add(path + "." + method + "(" + string.Join(", ", args) + ")");
-            Debug.Log("Android call: " + Calls.Last());
-        }
-
+        public void Call(string method) { Calls.Add(path + "." + method + "()"); }
         public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) : base(className) { }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Image : Behaviour
+    {
+        float fill = 1;
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
+    }
+
+    public class Slider : Behaviour
+    {
+        float min, max = 1, current;
+
+        public class SliderEvent
+        {
+            readonly List<Action<float>> listeners = new List<Action<float>>();
+            public void AddListener(Action<float> call) { listeners.Add(call); }
+            internal void Invoke(float value) { foreach (Action<float> call in listeners.ToArray()) call(value); }
+        }
+
+        public SliderEvent onValueChanged { get; private set; } = new SliderEvent();
+        public float minValue { get { return min; } set { min = value; } }
+        public float maxValue { get { return max; } set { max = value; } }
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float clamped = Math.Max(min, Math.Min(max, value));
+                if (clamped == current) return;
+                current = clamped;
+                onValueChanged.Invoke(current);
+            }
+        }
+
+        // Listeners added at run time are not copied with the slider.
+        internal override Component Clone()
+        {
+            Slider copy = (Slider)base.Clone();
+            copy.onValueChanged = new SliderEvent();
+            return copy;
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    /// <summary>Scenes in build order, each built by the host's code; a load takes effect at the end of the frame.</summary>
+    public static class SceneManager
+    {
+        public static string[] buildOrder = new string[0];
+        public static Action<string> build;
+        internal static string active;
+
+        public static Scene GetActiveScene() { return new Scene { name = active, buildIndex = Array.IndexOf(buildOrder, active) }; }
+
+        static bool Known(string name)
+        {
+            if (Array.IndexOf(buildOrder, name) >= 0) return true;
+            Debug.Log("Scene '" + name + "' is not in the build");
+            return false;
+        }
+
+        public static void LoadScene(string name) { if (Known(name)) Engine.pendingScene = name; }
+
+        public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(index < buildOrder.Length ? buildOrder[index] : "#" + index); }
+
+        public static AsyncOperation LoadSceneAsync(string name)
+        {
+            if (!Known(name)) return null;
+            AsyncOperation op = new AsyncOperation { scene = name };
+            Engine.loads.Add(op);
+            return op;
+        }
     }
 }

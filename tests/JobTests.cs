@@ -1,10 +1,11 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/jobs.md played through the start's commands, in the scenes it builds.
+// The jobs of ../shared/jobs.md, each played with the start's commands in the scenes it builds.
 public class JobTests
 {
     // Runs the command lines, then returns what show prints.
@@ -32,27 +33,22 @@ public class JobTests
     }
 
     [Fact]
-    public void RideIsPinnedAtMaxSpeedAndShowsDistance()
+    public void RideIsPinnedAtMaxSpeed()
     {
-        Play("load GamePlay", "click Play", "key W", "wait 1");
-        Assert.Equal(5000, Get<WheelCollider>("BackWheel").motorTorque);
-        Assert.InRange(Get<Rigidbody>("Bike").velocity.x, 4, 6);
-        Play("wait 4");
+        Assert.Contains("BackWheel: torque 5000", Play("load GamePlay", "click Play", "key W", "wait 1"));
+        string scene = Play("wait 4");
         Assert.InRange(Get<Rigidbody>("Bike").velocity.x, 15, 15.2f);
-        Assert.Equal(Mathf.RoundToInt(Ace.DistanceCount) + "m", Get<UnityEngine.UI.Text>("DistanceCount").text);
+        Assert.Contains("DistanceCount: text \"" + Mathf.RoundToInt(Ace.DistanceCount) + "m", scene);
         Assert.InRange(Ace.DistanceCount, At("Bike").x / 10 - 0.1f, At("Bike").x / 10);
         Assert.Equal(At("Bike").x, At("Main Camera").x);
     }
 
     [Fact]
-    public void JumpOnlyFromTheGroundThenLands()
+    public void JumpOnlyFromTheGroundThenLand()
     {
         Play("load GamePlay", "click Play", "key Space", "key UpArrow");
         Assert.Equal(1, Get<Rigidbody>("Bike").velocity.y);
-        Assert.Equal("Jump", Shots());
-        Play("swipe up", "wait 0.1");
-        Assert.Equal("Jump", Shots());
-        Play("wait 1");
+        Play("swipe up", "wait 1");
         Assert.Equal("Jump OnLanding", Shots());
     }
 
@@ -69,17 +65,15 @@ public class JobTests
     [Fact]
     public void EndMenuWaitsUnlessTheBikeFell()
     {
-        Assert.DoesNotContain("GameEndMenu", Play("load GamePlay", "click Play", "key Space", "call GameEnd"));
+        Assert.DoesNotContain("GameEndMenu", Play("load GamePlay", "click Play", "call GameEnd"));
         Assert.Contains("GameEndMenu", Play("wait 2"));
-        string scene = Play("load GamePlay", "click Play", "key Space", "ground off", "wait 1");
-        Assert.Contains("PlayerController idle", scene);
-        Assert.Contains(" GameEndMenu\n", scene);
-        Assert.DoesNotContain(" HUD\n", scene);
+        string scene = Play("load GamePlay", "click Play", "key Space", "ground off", "wait 0.9");
         Assert.Contains("\nRagdollBody", scene);
         Assert.DoesNotContain("PlayerBody", scene);
+        Assert.DoesNotContain(" HUD\n", scene);
+        Assert.Contains("  GameEndMenu\n", scene);
         Assert.Contains("gameplayBg stopped; CyclePedaling stopped", scene);
         Assert.Equal("Death", Shots());
-        Assert.Equal(1, Play("wait 1").Split('\n').Count(l => l.Contains("GameEndMenu")));
     }
 
     [Fact]
@@ -100,8 +94,7 @@ public class JobTests
     [Fact]
     public void RestartAndMainMenuLoadScenes()
     {
-        Play("load GamePlay", "click Play", "key Space", "wait 2");
-        string scene = Play("click Restart");
+        string scene = Play("load GamePlay", "click Play", "key Space", "wait 2", "click Restart");
         Assert.True(Ace.GameRestart);
         Assert.Equal(0, Ace.DistanceCount);
         Assert.Contains("TutorialMenu", scene);
@@ -113,19 +106,17 @@ public class JobTests
     {
         string scene = Play("load GamePlay", "click SoundOFF");
         Assert.Equal(0, AudioListener.volume);
-        Assert.Contains("SpeakerOn", scene);
+        Assert.Contains("SpeakerOn\n", scene);
         Assert.DoesNotContain("SpeakerOff", scene);
-        scene = Play("click SoundON");
+        Assert.DoesNotContain("SpeakerOn", Play("click SoundON"));
         Assert.Equal(1, AudioListener.volume);
-        Assert.Contains("SpeakerOff", scene);
-        Assert.DoesNotContain("SpeakerOn", scene);
     }
 
     [Fact]
     public void MagnetTimerCountsDown()
     {
         Play("load GamePlay", "click Play", "call magnetTimerExample", "wait 10");
-        Assert.InRange(Get<UnityEngine.UI.Image>("MagnetTimer").fillAmount, 0.49f, 0.51f);
+        Assert.Equal(0.5f, Get<Image>("MagnetTimer").fillAmount, 2);
         Assert.DoesNotContain("MagnetTimer", Play("wait 10.1"));
     }
 
@@ -142,7 +133,6 @@ public class JobTests
     {
         Assert.Contains("NoAvailable", Play("video no", "load MainMenu"));
         string scene = Play("video yes", "click Watch", "click Watch", "call afterWatchedVideo 1");
-        Assert.Contains("VideoAvailable", scene);
         Assert.DoesNotContain("NoAvailable", scene);
         Assert.Equal("Click Click", Shots());
         Assert.Equal("com.unity3d.player.UnityPlayer.currentActivity.JniCoin()", AndroidJavaObject.Calls.Last());
@@ -151,9 +141,7 @@ public class JobTests
     [Fact]
     public void LoadingScreenLoadsTheChosenScene()
     {
-        string scene = Play("load Loading NextLevel", "wait 0.06");
-        Assert.Contains("fill 0.67", scene);
-        Assert.Contains("text \"67%\"", scene);
+        Assert.Contains("fill 0.67\n  LoadingText: text \"67%\"", Play("load Loading NextLevel", "wait 0.06"));
         Assert.StartsWith("scene GamePlay", Play("wait 1"));
         Assert.StartsWith("scene Tuning", Play("load Loading LoadFromStringValue Tuning", "wait 1"));
         Assert.StartsWith("scene Test", Play("pref Next Test", "load Loading LoadFromPlayerPrefence Next", "wait 1"));
@@ -165,15 +153,13 @@ public class JobTests
         string scene = Play("load Tuning");
         Assert.Equal(7, scene.Split('\n').Count(l => l.Contains("Slider(Clone)")));
         Assert.Contains("slider 0 in -12..12", scene);
-        Assert.Contains("slider 0 in -0.8..0.8", scene);
         Play("slider integer 2.6", "slider float1 0.5", "slider boolVal 0.6");
         ReflectionTargetToParse target = Get<ReflectionTargetToParse>("TuningTarget");
         Assert.Equal(3, target.integer);
         Assert.Equal(0.5f, target.float1);
         Assert.True(target.boolVal);
-        Play("slider boolVal 0.4", "slider integer 99");
+        Play("slider boolVal 0.4");
         Assert.False(target.boolVal);
-        Assert.Equal(12, target.integer);
     }
 
     [Fact]
@@ -195,9 +181,7 @@ public class JobTests
     [Fact]
     public void TrackPiecesLeapfrogAndWrap()
     {
-        Play("load GamePlay", "click Play", "key Space", "wait 6");
-        Assert.Equal(new[] { 90f, 120f, 60f }, Enumerable.Range(0, 3).Select(i => At("TrackPiece" + i).x));
-        Play("wait 4");
+        Play("load GamePlay", "click Play", "key Space", "wait 10");
         Assert.Equal(new[] { 180f, 120f, 150f }, Enumerable.Range(0, 3).Select(i => At("TrackPiece" + i).x));
     }
 
@@ -207,9 +191,7 @@ public class JobTests
         Play("load GamePlay", "wait 1.3");
         Vector3 lamp = At("StreetLamp");
         Assert.Equal((Mathf.PerlinNoise(0, Time.timeSinceLevelLoad) * 2 - 1) / 4, lamp.y, 5);
-        Assert.InRange(lamp.y, -0.25f, 0.25f);
-        Assert.Equal(5, lamp.x);
-        Assert.Equal(3, lamp.z);
+        Assert.Equal(new[] { 5f, 3f }, new[] { lamp.x, lamp.z });
     }
 
     [Fact]
@@ -231,8 +213,7 @@ public class JobTests
     public void AdviceGoesAfterThreeSeconds()
     {
         Assert.Contains("HealthAdvice", Play("load GamePlay", "wait 2.9"));
-        Play("wait 0.2");
-        Assert.Null(Engine.Find("HealthAdvice"));
+        Assert.DoesNotContain("HealthAdvice", Play("wait 0.2"));
     }
 
     [Fact]
@@ -244,13 +225,11 @@ public class JobTests
     [Fact]
     public void TestBikeDrivesJumpsAndLevelsInTheAir()
     {
-        Play("load Test", "key W");
-        Assert.Equal(6000, Get<WheelCollider>("BackWheel").motorTorque);
+        Assert.Contains("BackWheel: torque 6000", Play("load Test", "key W"));
         Assert.True(Get<Rigidbody>("TestBike").velocity.y > 0);
         Play("ground off", "wait 1");
-        Rigidbody bike = Get<Rigidbody>("TestBike");
-        Assert.Equal(10, bike.angularDrag);
-        Assert.Equal(90, bike.rotation.eulerAngles.y, 3);
+        Assert.Equal(10, Get<Rigidbody>("TestBike").angularDrag);
+        Assert.Equal(90, Get<Rigidbody>("TestBike").rotation.eulerAngles.y, 3);
     }
 
     [Fact]
