@@ -249,14 +249,18 @@ namespace UnityEngine
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     public class CreateAssetMenuAttribute : Attribute { }
 
-    /// <summary>The Android player is not here: each Java call made is kept in Calls for the host.</summary>
+    /// <summary>The Android player is not here: each Java call asked for is reported and kept in Calls for the host.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public static readonly List<string> Calls = new List<string>();
         readonly string path;
         internal AndroidJavaObject(string path) { this.path = path; }
         public T GetStatic<T>(string field) where T : AndroidJavaObject { return (T)new AndroidJavaObject(path + "." + field); }
-        public void Call(string method) { Calls.Add(path + "." + method + "()"); }
+        public void Call(string method)
+        {
+            Calls.Add(path + "." + method + "()");
+            Debug.Log("Android call: " + Calls.Last());
+        }
         public void Dispose() { }
     }
 
