@@ -14,7 +14,8 @@ namespace UnityEngine
         public virtual string name { get; set; }
         internal bool destroyed;
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj as GameObject ?? ((Component)obj).gameObject); }
+        // Only whole game objects are destroyed here.
+        public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
 
         public static T Instantiate<T>(T original) where T : Object
         {
