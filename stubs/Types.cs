@@ -285,7 +285,7 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        float min, max = 1, current;
+        float current;
 
         public class SliderEvent
         {
@@ -295,15 +295,15 @@ namespace UnityEngine.UI
         }
 
         public SliderEvent onValueChanged { get; private set; } = new SliderEvent();
-        public float minValue { get { return min; } set { min = value; } }
-        public float maxValue { get { return max; } set { max = value; } }
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1;
 
         public float value
         {
             get { return current; }
             set
             {
-                float clamped = Math.Max(min, Math.Min(max, value));
+                float clamped = Math.Max(minValue, Math.Min(maxValue, value));
                 if (clamped == current) return;
                 current = clamped;
                 onValueChanged.Invoke(current);
