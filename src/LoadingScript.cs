@@ -18,7 +18,7 @@ public class LoadingScript : Ace
     public override void OnEnable()
     {
         base.OnEnable();
-        StartCoroutine("loadLevel", 5);
+        StartCoroutine("loadLevel");
         // Bar and text start from zero on every enable, before any progress is read.
         loadinTextCount.text = "1%";
         progressBallImage.fillAmount = 0;

@@ -145,6 +145,8 @@ public class PlayerController : Ace
         if (thisTrans.position.y < deathHeight)
         {
             currentPlayerState = playerStates.dead;
+            // FixedUpdate stops for the dead, so the global gravity is set back here.
+            Physics.gravity = new Vector3(0, -9.81f, 0);
             // INGameUI.GameEnd uses this as its Invoke delay, so a fall shows the end menu at
             // once.
             waitTimeForGameEndUI = 0;

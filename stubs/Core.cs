@@ -86,11 +86,12 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
 
-        // The value is passed on only to a method that takes one.
-        public void StartCoroutine(string methodName, object value)
+        // As in Unity, a method that does not take as many arguments as given is not started.
+        public void StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = Engine.Method(GetType(), methodName);
-            Engine.Run(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
+            if (m.GetParameters().Length != (value == null ? 0 : 1)) { Debug.Log("coroutine " + methodName + " not started"); return; }
+            Engine.Run(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
         }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(Tuple.Create(this, methodName, Time.time + time)); }
