@@ -46,19 +46,19 @@ public class Ace : MonoBehaviour
         AceEvents.OnButtonClick(message, null);
     }
 
-    public void PlayLoopSpound(LoopSounds sound)
+    public void PlayLoopSound(LoopSounds sound)
     {
         if (AceEvents.PlayLoopSound != null)
             AceEvents.PlayLoopSound(sound.ToString(), null);
     }
 
-    public void StopLoopSpound(LoopSounds sound)
+    public void StopLoopSound(LoopSounds sound)
     {
         if (AceEvents.StopLoopSound != null)
             AceEvents.StopLoopSound(sound.ToString(), null);
     }
 
-    public void PlayerSingleShotSound(SingleShotSounds sound)
+    public void PlaySingleShotSound(SingleShotSounds sound)
     {
         if (AceEvents.PlaySingleShotSound != null)
             AceEvents.PlaySingleShotSound(sound.ToString(), null);

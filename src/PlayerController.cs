@@ -69,7 +69,7 @@ public class PlayerController : Ace
         base.OnEnable();
         AceEvents.OnGameEnd += OnGameEnd;
         AceEvents.OnGameStart += OnGameStart;
-        StopLoopSpound(LoopSounds.cityAmbientSound);
+        StopLoopSound(LoopSounds.cityAmbientSound);
     }
 
     public override void OnDisable()
@@ -112,8 +112,8 @@ public class PlayerController : Ace
                 if (Input.anyKey)
                 {
                     currentPlayerState = playerStates.alive;
-                    PlayLoopSpound(LoopSounds.gameplayBg);
-                    PlayLoopSpound(LoopSounds.CyclePedaling);
+                    PlayLoopSound(LoopSounds.gameplayBg);
+                    PlayLoopSound(LoopSounds.CyclePedaling);
 
                     PlayerAnim.SetTrigger("Pedal");
                 }
@@ -131,9 +131,9 @@ public class PlayerController : Ace
             // they do not repeat next frame.
             case playerStates.dead:
                 AceEvents.OnGameEnd(null, null);
-                StopLoopSpound(LoopSounds.gameplayBg);
-                StopLoopSpound(LoopSounds.CyclePedaling);
-                PlayerSingleShotSound(SingleShotSounds.Death);
+                StopLoopSound(LoopSounds.gameplayBg);
+                StopLoopSound(LoopSounds.CyclePedaling);
+                PlaySingleShotSound(SingleShotSounds.Death);
 
                 currentPlayerState = playerStates.idle;
                 break;
@@ -221,7 +221,7 @@ public class PlayerController : Ace
         if (Time.timeSinceLevelLoad - jumpStartTime > .3f && backWheel.isGrounded) 
         {
             jumpStartTime = Mathf.Infinity;
-            PlayerSingleShotSound(SingleShotSounds.OnLanding);
+            PlaySingleShotSound(SingleShotSounds.OnLanding);
         }
 
         if (canJump && backWheel.isGrounded)
@@ -239,7 +239,7 @@ public class PlayerController : Ace
             // lift.
             bikeRigidBody.AddForceAtPosition(31000 * Vector3.up, frontWheel.transform.position);
             bikeRigidBody.AddForceAtPosition(-31000 * Vector3.up, backWheel.transform.position);
-            PlayerSingleShotSound(SingleShotSounds.Jump);
+            PlaySingleShotSound(SingleShotSounds.Jump);
             jumpStartTime = Time.timeSinceLevelLoad;
         }
 
@@ -265,7 +265,7 @@ public class PlayerController : Ace
          {
              CharacterCollider.SetActive(true);
          }));
-        PlayerSingleShotSound(SingleShotSounds.Down);
+        PlaySingleShotSound(SingleShotSounds.Down);
     }
 
     void FixAngularDrag()
