@@ -33,7 +33,7 @@ public class INGameUI : Ace
         AceEvents.OnGameEnd += OnGameEnd;
         // All menus are hidden first. The tutorial is then shown, and the HUD waits for
         // OnGameStart.
-        disableAllAtaStart();
+        disableAllAtStart();
         base.OnEnable();
 
         // timeScale is global and survives scene loads, so a pause before Restart or Mainmenu
@@ -134,7 +134,7 @@ public class INGameUI : Ace
         HUD.SetActive(false);
     }
 
-    void disableAllAtaStart()
+    void disableAllAtStart()
     {
         GameEndMenu.SetActive(false);
         HUD.SetActive(false);
