@@ -33,46 +33,46 @@ public class ReflectionSetiings : Ace
 
     int i = 16;
 
-    private void CreateSliders(string inc, string filedName ,string val)
+    private void CreateSliders(string typeName, string fieldName ,string val)
     {
-        switch (inc)
+        switch (typeName)
         {
             case "System.Int32":
                 Slider newSlider = Instantiate(mainSlider);
                 newSlider.transform.SetParent(mainSlider.transform.parent);
-                newSlider.transform.GetChild(0).GetComponent<Text>().text = filedName + ":" + val;
+                newSlider.transform.GetChild(0).GetComponent<Text>().text = fieldName + ":" + val;
                 // The range is ±4× the starting value, so integer = 3 gives -12..12. A field
                 // starting at 0 gets a 0..0 slider.
                 newSlider.minValue = int.Parse(val) * -4;
                 newSlider.maxValue = int.Parse(val) * 4;
 
-                newSlider.onValueChanged.AddListener((float val2)=> {
-                    newSlider.transform.GetChild(0).GetComponent<Text>().text = filedName + ":" + Mathf.RoundToInt(val2);
+                newSlider.onValueChanged.AddListener((float sliderValue)=> {
+                    newSlider.transform.GetChild(0).GetComponent<Text>().text = fieldName + ":" + Mathf.RoundToInt(sliderValue);
                     // Rounded so an int field receives a boxed int. For example, 2.6 writes 3.
-                    UpdateFieldsValues(filedName, Mathf.RoundToInt(val2));
+                    UpdateFieldsValues(fieldName, Mathf.RoundToInt(sliderValue));
                 });
                 break;
             case "System.Single":
                 Slider newSlider2 = Instantiate(mainSlider);
                 newSlider2.transform.SetParent(mainSlider.transform.parent);
-                newSlider2.transform.GetChild(0).GetComponent<Text>().text = filedName + "::" + val + "f";
+                newSlider2.transform.GetChild(0).GetComponent<Text>().text = fieldName + "::" + val + "f";
                 newSlider2.minValue = float.Parse(val) * -4;
                 newSlider2.maxValue = float.Parse(val) * 4;
-                newSlider2.onValueChanged.AddListener((float val2) => {
-                    newSlider2.transform.GetChild(0).GetComponent<Text>().text = filedName + ":" + (val2);
-                    UpdateFieldsValues(filedName, val2);
+                newSlider2.onValueChanged.AddListener((float sliderValue) => {
+                    newSlider2.transform.GetChild(0).GetComponent<Text>().text = fieldName + ":" + (sliderValue);
+                    UpdateFieldsValues(fieldName, sliderValue);
                 });
                 break;
             case "System.Boolean":
                 Slider newSlider3 = Instantiate(mainSlider);
                 newSlider3.transform.SetParent(mainSlider.transform.parent);
-                newSlider3.transform.GetChild(0).GetComponent<Text>().text = filedName + "::" + val;
+                newSlider3.transform.GetChild(0).GetComponent<Text>().text = fieldName + "::" + val;
                 // Bools use a 0..1 slider. Values above 0.5 set true.
                 newSlider3.minValue = 0;
                 newSlider3.maxValue = 1;
-                newSlider3.onValueChanged.AddListener((float val2) => {
-                    newSlider3.transform.GetChild(0).GetComponent<Text>().text = filedName + ":" + val2;
-                    UpdateFieldsValues(filedName, val2 , true);
+                newSlider3.onValueChanged.AddListener((float sliderValue) => {
+                    newSlider3.transform.GetChild(0).GetComponent<Text>().text = fieldName + ":" + sliderValue;
+                    UpdateFieldsValues(fieldName, sliderValue , true);
                 });
                 break;
             default:
