@@ -25,8 +25,7 @@ public class tryCountData : ScriptableObject
         // Covers levels 0 to 80. Missing keys read as 0.
         for (int i = 0; i < 81; i++)
         {
-            int x = PlayerPrefs.GetInt("TryCount_Level_" + i, 0);
-            tryCount.Add(x);
+            tryCount.Add(PlayerPrefs.GetInt("TryCount_Level_" + i, 0));
         }
     }
 }
