@@ -226,14 +226,14 @@ public class PlayerController : Ace
 
         if (canJump && backWheel.isGrounded)
         {
-            float value = thisTrans.localEulerAngles.x;
+            float pitch = thisTrans.localEulerAngles.x;
             // Euler x comes back as 0..360. Folding it makes 350° read as -10°.
-            value = value > 180 ? value - 360 : value;
+            pitch = pitch > 180 ? pitch - 360 : pitch;
             // A pitch of 0° gives a divisor of 1 and 30° gives 1.5, so jumpHeight 1 becomes an
             // upward speed of about 0.67 at 30°.
-            float y = Mathf.Abs(value).Remap(0, 30, 1, 1.5f); 
+            float pitchDivisor = Mathf.Abs(pitch).Remap(0, 30, 1, 1.5f); 
             MoveVector.x = JumpMovingSpeed;
-            MoveVector.y = jumpHeight / y;
+            MoveVector.y = jumpHeight / pitchDivisor;
             bikeRigidBody.velocity = MoveVector;
             // Equal and opposite forces on the two wheels pitch the nose up without adding net
             // lift.
